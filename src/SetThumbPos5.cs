@@ -1,0 +1,22 @@
+using System;
+using System.Runtime.CompilerServices;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class SetThumbPos5 : MonoBehaviour
+{
+    /// <summary>
+    /// The first child is recentred every time this object is enabled.
+    /// </summary>
+    public virtual void OnEnable()
+    {
+        transform.GetChild(0).localPosition = Vector3.zero;
+    }
+
+    public virtual void Main()
+    {
+    }
+}

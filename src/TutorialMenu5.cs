@@ -1,0 +1,82 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class TutorialMenu5 : MonoBehaviour
+{
+    public Camera ControlsCam;
+
+    public TaskOrganizerFreeMode5 TaskOrganizerScript;
+
+    public GameObject[] AllScreens;
+
+    public GameObject NextScreenButt;
+
+    public Collider NextScreenButtColl;
+
+    public Animation NextScreenButtAnim;
+
+    public AudioSource ButtonSound;
+
+    /// <summary>
+    /// This is false while a screen change runs, so taps during the button animation are ignored.
+    /// </summary>
+    private bool TouchEnabled;
+
+    private int CurrentScreen;
+
+    public TutorialMenu5()
+    {
+        TouchEnabled = true;
+    }
+
+    public virtual void Update()
+    {
+        if (!TouchEnabled)
+            return;
+        for (int i = 0; i < Input.touchCount; i++)
+        {
+            Touch touch = Input.GetTouch(i);
+            Ray ray = ControlsCam.ScreenPointToRay(touch.position);
+            RaycastHit flag = default(RaycastHit);
+            if (Physics.Raycast(ray, out flag, 10f)
+                && touch.phase == TouchPhase.Began
+                && flag.collider == NextScreenButtColl)
+                StartCoroutine_Auto(ChangeScreen(CurrentScreen + 1));
+        }
+    }
+
+    /// <summary>
+    /// Screens 0 to 3 are stepped through, so AllScreens needs at least four entries. Asking for
+    /// screen 4 starts the game and hides the tutorial, and touch stays off.
+    /// </summary>
+    public virtual IEnumerator ChangeScreen(int NewScreen)
+    {
+        TouchEnabled = false;
+        ButtonSound.Play();
+        NextScreenButtAnim.Play();
+        yield return new WaitForSeconds(NextScreenButtAnim.clip.length);
+        if (NewScreen > 3)
+        {
+            TaskOrganizerScript.StartTheGame();
+            gameObject.SetActive(false);
+        }
+        else if (NewScreen <= 3)
+        {
+            AllScreens[CurrentScreen].SetActive(false);
+            AllScreens[NewScreen].SetActive(true);
+            CurrentScreen = NewScreen;
+            TouchEnabled = true;
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}
