@@ -218,7 +218,9 @@ public class DualMachTask5 : MonoBehaviour
     // this is to switch control from truck to crane - it disables controls used to control truck and enables controls used to control crane
     public void SwitchMachine()
     {
-        if (UsingCrane)
+        if (UsingCrane && IsThisCraneTruck)
+            StartCoroutine(windupcrane());   // a crane truck folds its crane first; windupcrane2 then calls SwitchToCar
+        else if (UsingCrane)
             SwitchToCar();
         else if (!UsingCrane)
             SwitchToCrane();
