@@ -6,8 +6,8 @@ using UnityEngine;
 using UnityScript.Lang;
 
 /// <summary>
-/// This is a horizontal thumb joystick. steervalue runs from +1 with the thumb at the left end to
-/// -1 at the right end, and is 0 at the centre.
+/// This is a horizontal thumb joystick. steervalue runs from -1 with the thumb at the left end to
+/// +1 at the right end, and is 0 at the centre, so the thumb to the right steers right.
 /// </summary>
 [Serializable]
 public class Joystick5 : MonoBehaviour
@@ -101,7 +101,7 @@ public class Joystick5 : MonoBehaviour
                     camerascript.steertouched = false;
                 }
         }
-        steervalue = (center - thumb.position.x) / centdist;
+        steervalue = (thumb.position.x - center) / centdist;
     }
 
     public virtual void FixedUpdate()
