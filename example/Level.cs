@@ -504,6 +504,7 @@ public class Level
     void MiniMapParts(out Camera minicam, out GameObject collobj, out GameObject mask, out GameObject outline, out GameObject border, out GameObject close, Transform map)
     {
         minicam = Make("MiniCam", map, new Vector3(0, 100, 0)).AddComponent<Camera>();
+        minicam.transform.eulerAngles = new Vector3(90, 0, 0);
         minicam.orthographicSize = 30;
         collobj = Button("MiniMapCollider", map, 1147, 593, 2.5f);
         mask = Make("MiniMapMask", map);

@@ -28,6 +28,16 @@ public abstract class LevelTest
             Touches(On(target, TouchPhase.Stationary, finger));
     }
 
+    /// <summary>A touch that begins on the control, then moves by delta for that many frames.</summary>
+    protected void Drag(GameObject target, Vector2 delta, int frames, int finger = 0)
+    {
+        Touches(On(target, TouchPhase.Began, finger));
+        Touch moved = On(target, TouchPhase.Moved, finger);
+        moved.deltaPosition = delta;
+        for (int i = 0; i < frames; i++)
+            Touches(moved);
+    }
+
     /// <summary>The task level with its car task opened and the engine running.</summary>
     protected void Drive()
     {
