@@ -54,8 +54,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public float distance { get; internal set; }
-        public Vector3 point { get; internal set; }
     }
 
     public static class Physics
@@ -74,7 +72,7 @@ namespace UnityEngine
                         && Enter(ray, coll.bounds, out float t) && t <= maxDistance && t < best)
                     {
                         best = t;
-                        hitInfo = new RaycastHit { collider = coll, distance = t, point = ray.origin + ray.direction * t };
+                        hitInfo = new RaycastHit { collider = coll };
                     }
             }
             return best != float.MaxValue;

@@ -41,8 +41,6 @@ namespace UnityEngine
             localScale = from.localScale;
         }
 
-        public int childCount => children.Count;
-
         public Transform GetChild(int index) => children[index];
 
         /// <summary>Finds a descendant by a path of names, such as "a/b/c".</summary>
@@ -58,15 +56,15 @@ namespace UnityEngine
             return t;
         }
 
-        public Vector3 lossyScale => parentT ? Vector3.Scale(parentT.lossyScale, localScale) : localScale;
+        internal Vector3 lossyScale => parentT ? Vector3.Scale(parentT.lossyScale, localScale) : localScale;
 
-        public Vector3 TransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p)
         {
             Vector3 inParent = localPosition + localRotation * Vector3.Scale(localScale, p);
             return parentT ? parentT.TransformPoint(inParent) : inParent;
         }
 
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 inParent = parentT ? parentT.InverseTransformPoint(p) : p;
             Vector3 v = Quaternion.Inverse(localRotation) * (inParent - localPosition);

@@ -130,7 +130,7 @@ public class DrivingTests : LevelTest
         Touches(On(l.SteerButtons.rightbutton.gameObject, TouchPhase.Ended));
         Host.Frame();
         Assert.Equal(0, l.Wheels[0].steerAngle);
-        Assert.Equal(Vector3.one, l.SteerButtons.rightbutton.localScale);
+        Assert.Equal(new Vector3(1, 1, 1), l.SteerButtons.rightbutton.localScale);
     }
 
     [Fact]
@@ -142,7 +142,7 @@ public class DrivingTests : LevelTest
         Touches(On(left, TouchPhase.Began, 0), On(right, TouchPhase.Began, 1));
         Touches(On(left, TouchPhase.Stationary, 0), On(right, TouchPhase.Ended, 1));
         Assert.False(l.MainCam.steertouched);
-        Assert.Equal(Vector3.one, l.SteerButtons.rightbutton.localScale);
+        Assert.Equal(new Vector3(1, 1, 1), l.SteerButtons.rightbutton.localScale);
         Assert.Equal(new Vector3(0.8f, 0.8f, 0.8f), l.SteerButtons.leftbutton.localScale);
         Host.Frame(5);
         Near(-4.8f, l.Wheels[0].steerAngle);

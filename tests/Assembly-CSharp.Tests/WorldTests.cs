@@ -134,40 +134,23 @@ public class WorldTests : LevelTest
         Assert.False(fade.activeSelf);
     }
 
-    Barrier5 Barrier()
+    [Fact]
+    public void BarrierOpensForAVehicleAndClosesOnlyWhenEveryEntryHasLeft()
     {
         GameObject gate = Make("Gate");
         Barrier5 barrier = gate.AddComponent<Barrier5>();
         barrier.barrier = Level.Make("Arm", gate.transform).transform;
         barrier.direction = new Vector3(0, 0, 90);
         gate.SetActive(true);
-        return barrier;
-    }
-
-    [Fact]
-    public void BarrierOpensForAVehicleAndClosesWhenItLeaves()
-    {
-        Barrier5 barrier = Barrier();
-        Collider truck = Tagged("Truck", "veichle").GetComponent<Collider>();
-        barrier.gameObject.SendMessage("OnTriggerEnter", truck);
-        Host.Run(3);
-        Assert.True(Quaternion.Angle(Quaternion.Euler(0, 0, -90), barrier.barrier.localRotation) < 0.1f);
-        barrier.gameObject.SendMessage("OnTriggerExit", truck);
-        Host.Run(3);
-        Assert.True(Quaternion.Angle(Quaternion.identity, barrier.barrier.localRotation) < 0.1f);
-    }
-
-    [Fact]
-    public void BarrierClosesOnlyWhenEveryEntryHasLeft()
-    {
-        Barrier5 barrier = Barrier();
         Collider truck = Tagged("Truck", "veichle").GetComponent<Collider>(), trailer = Tagged("Trailer", "trailer").GetComponent<Collider>();
-        barrier.gameObject.SendMessage("OnTriggerEnter", truck);
-        barrier.gameObject.SendMessage("OnTriggerEnter", trailer);
-        barrier.gameObject.SendMessage("OnTriggerExit", truck);
+        gate.SendMessage("OnTriggerEnter", truck);
+        gate.SendMessage("OnTriggerEnter", trailer);
+        Host.Run(1);
+        Near(-40.8f, barrier.barrier.localEulerAngles.z - 360, 0.1f);
+        gate.SendMessage("OnTriggerExit", truck);
         Host.Run(3);
         Assert.True(Quaternion.Angle(Quaternion.Euler(0, 0, -90), barrier.barrier.localRotation) < 0.1f);
-        barrier.gameObject.SendMessage("OnTriggerExit", trailer);
+        gate.SendMessage("OnTriggerExit", trailer);
         Host.Run(3);
         Assert.True(Quaternion.Angle(Quaternion.identity, barrier.barrier.localRotation) < 0.1f);
     }
