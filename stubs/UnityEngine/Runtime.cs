@@ -93,8 +93,7 @@ namespace UnityEngine
             {
                 Input.NextFrame();
                 time += Step;
-                Behaviour[] live = Live();
-                foreach (Behaviour b in live.Where(b => !b.started))
+                foreach (Behaviour b in Live())
                     if (b.Live && !b.started)
                     {
                         b.started = true;

@@ -48,11 +48,7 @@ public abstract class LevelTest
     }
 
     /// <summary>A new object under no parent, inactive until the test has wired it, as a scene would.</summary>
-    protected static GameObject Make(string name, Vector3 position = default)
-    {
-        GameObject go = Level.Make(name, null, position, false);
-        return go;
-    }
+    protected static GameObject Make(string name, Vector3 position = default) => Level.Make(name, null, position, false);
 
     protected static void Near(float expected, float actual, float within = 0.01f) =>
         Assert.InRange(actual, expected - within, expected + within);
