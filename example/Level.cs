@@ -472,7 +472,7 @@ public class Level
         Ticks = new GameObject[5];
         for (int i = 0; i < 6; i++)
         {
-            SettingsButtons[i] = Button("SettingsButton" + i, settings.transform, i < 4 ? 400 + 120 * i : i == 4 ? 640 : 900, i < 4 ? 450 : i == 4 ? 330 : 600, 0.8f);
+            SettingsButtons[i] = Button("SettingsButton" + i, settings.transform, i < 4 ? 400 + 120 * i : i == 4 ? 640 : 900, i < 4 ? 680 : i == 4 ? 330 : 600, 0.8f);
             if (i < 5)
                 Ticks[i] = Make("Tick" + i, SettingsButtons[i].transform, default, false);
         }

@@ -257,10 +257,13 @@ public class TaskLevelTests : LevelTest
         l.Tap(l.SettingsButtons[2]);
         Assert.Equal(2, PlayerPrefs.GetInt("SteerID"));
         Assert.True(l.Ticks[2].activeSelf && !l.Ticks[0].activeSelf);
+        l.Tap(l.SettingsButtons[0]);
+        Assert.Equal(0, PlayerPrefs.GetInt("SteerID"));
+        Assert.Equal(new[] { true, false, false, false }, System.Array.ConvertAll(l.Ticks[..4], t => t.activeSelf));
         l.Tap(l.SettingsButtons[5]);
         Assert.True(l.SettingsMenu.ButtonSound.isPlaying && l.SettingsMenu.gameObject.activeSelf);
         Host.Run(0.5f);
-        Assert.True(l.PauseMenu.gameObject.activeSelf && l.Pedals.activeSelf && l.SteerControls[2].activeSelf);
+        Assert.True(l.PauseMenu.gameObject.activeSelf && l.Pedals.activeSelf && l.SteerControls[0].activeSelf);
         Assert.False(l.SettingsMenu.gameObject.activeSelf);
     }
 
