@@ -6,6 +6,7 @@ public class ForkLiftPow5: MonoBehaviour {
 
 	
 	public CraneSingle5 ForkLiftScript;
+	private int CollidersInside;
 
 
 	void Start () {
@@ -19,17 +20,19 @@ public class ForkLiftPow5: MonoBehaviour {
 
 
 	/// <summary>
-	/// Any collider entering the trigger stops the forklift from lowering until it leaves again.
+	/// Any collider entering the trigger stops the forklift from lowering until every collider inside has left again.
 	/// </summary>
 	void OnTriggerEnter(Collider coll){
-	if (coll.GetComponent<Collider>())
+	if (coll.GetComponent<Collider>()){
+			CollidersInside++;
 			ForkLiftScript.CanMoveDown=false;
+	}
 	
 	}
 
 	
 	void OnTriggerExit (Collider coll){
-	if (coll.GetComponent<Collider>())
+	if (coll.GetComponent<Collider>() && --CollidersInside==0)
 			ForkLiftScript.CanMoveDown=true;
 
 	}

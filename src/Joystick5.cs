@@ -65,7 +65,7 @@ public class Joystick5 : MonoBehaviour
     public virtual void Update()
     {
         // This does nothing until changewheel has supplied wheels.
-        if (!WheelsToSteer[0])
+        if (WheelsToSteer == null || !WheelsToSteer[0])
             return;
         //Use for loops to find the touch based on fingerid.
         for (int i = 0; i < Input.touchCount; i++)
@@ -106,7 +106,7 @@ public class Joystick5 : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        if (!WheelsToSteer[0])
+        if (WheelsToSteer == null || !WheelsToSteer[0])
             return;
         for (int i = 0; i < WheelsToSteer.Length; i++)
             WheelsToSteer[i].steerAngle = steervalue * MaxSteerAngle * SteerOrigin;

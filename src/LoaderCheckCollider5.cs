@@ -8,6 +8,7 @@ public class LoaderCheckCollider5 : MonoBehaviour
 {
     public TaskCompSlabs5 TaskCompSlabScript;
     public string TagToCheck;
+    private int ObjectsInside;
     /// <summary>
     /// when trigger is entered - set the value to false, so the task completion doesnt sets the next job arrow marker
     /// </summary>
@@ -15,16 +16,18 @@ public class LoaderCheckCollider5 : MonoBehaviour
     public void OnTriggerEnter(Collider coll)
     {
         if(coll.gameObject.tag == TagToCheck)
-        TaskCompSlabScript.TaskCanFinish = false;
+        {
+            ObjectsInside++;
+            TaskCompSlabScript.TaskCanFinish = false;
+        }
     }
     /// <summary>
-    /// when trigger is exited - either of these trigger to occur
-    /// re set the value of
+    /// when the last tagged object inside has left the trigger - set the value back to true
     /// </summary>
     /// <param name="coll"></param>
     public void OnTriggerExit(Collider coll)
     {
-        if (coll.gameObject.tag == TagToCheck)
+        if (coll.gameObject.tag == TagToCheck && --ObjectsInside == 0)
             TaskCompSlabScript.TaskCanFinish = true;
     }
 }

@@ -106,7 +106,7 @@ public class MainCamera5 : MonoBehaviour {
 						dirvector.z+=Time.deltaTime*15;
 					}
 					
-					
+					dirvector.z=Mathf.Clamp (dirvector.z, MinPinchZoomDist, MaxPinchZoomDist);
 					
 					
 				}

@@ -45,7 +45,7 @@ public class SteerButtons5 : MonoBehaviour
     public virtual void Update()
     {
         SteerButtons5 steerButtons = this;
-        if (!WheelsToSteer[0])
+        if (WheelsToSteer == null || !WheelsToSteer[0])
             return;
         //finding which button is touched	
         if (leftfingtouch != -1)
@@ -89,7 +89,7 @@ public class SteerButtons5 : MonoBehaviour
     //setting the aprropriate steer angle
     public virtual void FixedUpdate()
     {
-        if (!WheelsToSteer[0])
+        if (WheelsToSteer == null || !WheelsToSteer[0])
             return;
         // steervalue is already in degrees, so only the direction multiplier is applied.
         for (int i = 0; i < WheelsToSteer.Length; i++)

@@ -16,7 +16,7 @@ public class TiltControl5 : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        if (!WheelsToSteer[0])
+        if (WheelsToSteer == null || !WheelsToSteer[0])
             return;
         //steering the wheels
         float steerangle;

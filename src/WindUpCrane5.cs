@@ -21,14 +21,20 @@ public class WindUpCrane5 : MonoBehaviour {
 	void Start(){
 
 	}
+
+	// Deactivation stops the chain, so the key may start a new one.
+	void OnDisable(){
+		windingup=false;
+	}
 	
 	
 	void Update () {
 
-		// Each frame the key is held starts another coroutine chain, so several can run at once on
-		// the same transforms.
-		if (Input.GetKey ("a")) 
+		// Holding the key starts one coroutine chain; another starts only after windupcrane2 ends.
+		if (Input.GetKey ("a") && !windingup) {
+			windingup=true;
 			StartCoroutine (windupcrane());
+		}
 
 		}
 
@@ -85,7 +91,7 @@ public class WindUpCrane5 : MonoBehaviour {
 		
 			yield return null;
 		}
-		
+		windingup=false;
 	
 
 		

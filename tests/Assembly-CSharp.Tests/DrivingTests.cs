@@ -152,7 +152,12 @@ public class DrivingTests : LevelTest
     public void JoystickThumbToTheRightSteersRightAndToTheLeftSteersLeft()
     {
         PlayerPrefs.SetInt("SteerID", 2);
-        Drive();
+        l = Level.Task();
+        Host.Frame();
+        l.Joystick.gameObject.SetActive(true);
+        Host.Frame();
+        l.CarTask.gameObject.SetActive(true);
+        Host.Run(2.1f);
         GameObject thumb = l.Joystick.thumb.gameObject;
         foreach (float step in new[] { 20f, -20f })
         {

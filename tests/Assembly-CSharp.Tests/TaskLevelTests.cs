@@ -209,10 +209,11 @@ public class TaskLevelTests : LevelTest
         l.CraneTask.IsThisCraneTruck = false;
         Host.Frame();
         l.CraneTask.gameObject.SetActive(true);
-        GameObject pallet = Make("Pallet");
-        pallet.tag = "pallet";
-        Collider palletColl = pallet.AddComponent<Collider>();
+        GameObject pallet = Make("Pallet"), other = Make("Pallet2");
+        pallet.tag = other.tag = "pallet";
+        Collider palletColl = pallet.AddComponent<Collider>(), otherColl = other.AddComponent<Collider>();
         l.CheckCollider.gameObject.SendMessage("OnTriggerEnter", palletColl);
+        l.CheckCollider.gameObject.SendMessage("OnTriggerEnter", otherColl);
         GameObject slab = Make("Slab");
         slab.tag = "slab";
         Collider slabColl = slab.AddComponent<Collider>();
@@ -221,6 +222,9 @@ public class TaskLevelTests : LevelTest
         Host.Frame();
         Assert.True(l.CraneTask.gameObject.activeSelf);
         l.CheckCollider.gameObject.SendMessage("OnTriggerExit", palletColl);
+        Host.Frame();
+        Assert.True(l.CraneTask.gameObject.activeSelf);
+        l.CheckCollider.gameObject.SendMessage("OnTriggerExit", otherColl);
         Host.Frame();
         Assert.False(l.CraneTask.gameObject.activeSelf);
         Assert.True(l.DualTask.gameObject.activeSelf);

@@ -42,11 +42,13 @@ public class WorldTests : LevelTest
         GameObject sensor = Make("ForkSensor");
         sensor.AddComponent<ForkLiftPow5>().ForkLiftScript = l.Ramp;
         sensor.SetActive(true);
-        Collider load = Tagged("Load", "Untagged").GetComponent<Collider>();
+        Collider load = Tagged("Load", "Untagged").GetComponent<Collider>(), other = Tagged("Other", "Untagged").GetComponent<Collider>();
         sensor.SendMessage("OnTriggerEnter", load);
+        sensor.SendMessage("OnTriggerEnter", other);
+        sensor.SendMessage("OnTriggerExit", load);
         Hold(l.RampDown, 10);
         Near(340, ramp.localEulerAngles.x);
-        sensor.SendMessage("OnTriggerExit", load);
+        sensor.SendMessage("OnTriggerExit", other);
         Hold(l.RampDown, 9);
         Near(336, ramp.localEulerAngles.x);
         l.Ramp.GetRot(7);
@@ -260,7 +262,8 @@ public class WorldTests : LevelTest
         wind.CraneArmHolder.localEulerAngles = new Vector3(340, 0, 0);
         crane.SetActive(true);
         Input.SetKey("a", true);
-        Host.Frame();
+        Host.Frame(10);
+        Near(0.5f - 10 * 0.1f * Time.deltaTime, wind.ArmBars[0].localPosition.z, 0.0001f);
         Input.SetKey("a", false);
         Host.Run(10);
         Assert.Equal(-0.05f, wind.ArmBars[0].localPosition.z);
