@@ -30,7 +30,7 @@ public class BrokenSlab5 : MonoBehaviour
         }
         else if (coll.gameObject.tag == "pow")
         {
-            SlabDropEffectObject = (GameObject)UnityEngine.Object.Instantiate(SlabDropEffect, ThisTransform.position, Quaternion.identity);
+            SlabDropEffectObject = UnityEngine.Object.Instantiate(SlabDropEffect, ThisTransform.position, Quaternion.identity);
             UnityEngine.Object.Destroy(SlabDropEffectObject, 2f);
         }
     }

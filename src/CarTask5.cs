@@ -59,15 +59,13 @@ public class CarTask5 : MonoBehaviour
 		{
 			Touch touch = Input.GetTouch(i);
 			Ray ray = ControlsCam.ScreenPointToRay(touch.position);
-			RaycastHit raycastHit;
-			raycastHit = default(RaycastHit);
+			RaycastHit raycastHit = default(RaycastHit);
 			if (Physics.Raycast(ray, out raycastHit, 10f) && touch.phase == TouchPhase.Began && raycastHit.collider == NextTaskButtColl)
 			{
 				StartCoroutine_Auto(TaskCompVeichleScript.DoWork());
 			}
 			i++;
 		}
-		return;
 	}
 
 	public virtual void OnEnable()
@@ -130,7 +128,6 @@ public class CarTask5 : MonoBehaviour
 		SwitchCamButt.SetActive(true);
 		CarInterior.GetComponent<Interior5>().AssignValues(CameraTarget.gameObject.GetComponent<Rigidbody>(), ControlsCam, parent.GetChild(0).gameObject.GetComponent<Collider>(), WheelsForSteer[0]);
 		CamScreenFade.SetActive(true);
-		return;
 	}
 
 	public virtual void LastBitDone()
@@ -145,7 +142,7 @@ public class CarTask5 : MonoBehaviour
 		PlayerCarScript.StopTheVeichle();
 		DisableControls();
 		Message.SetActive(false);
-		if ((bool)NextTaskButt)
+		if (NextTaskButt)
 		{
 			NextTaskButt.SetActive(false);
 		}
@@ -159,7 +156,6 @@ public class CarTask5 : MonoBehaviour
 		{
 			LevelCompleteMenu.SetActive(true);
 		}
-		return;
 	}
 
 	public virtual void DisableControls()
@@ -169,14 +165,12 @@ public class CarTask5 : MonoBehaviour
 		// disabled, as long as SteerID has not changed in between. SteerID must be 0 to 3.
 		steerid = PlayerPrefs.GetInt("SteerID", 0);
 		SteerControls[steerid].SetActive(false);
-		return;
 	}
 
 	public virtual void EnableControls()
 	{
 		PedalsObject.SetActive(true);
 		SetSteerObject();
-		return;
 	}
 
 	public virtual void SetSteerObject()
@@ -184,8 +178,7 @@ public class CarTask5 : MonoBehaviour
 		steerid = PlayerPrefs.GetInt("SteerID", 0);
 		SteerControls[steerid].SetActive(true);
 		// The active steer control receives the wheels it should turn.
-		SteerControls[steerid].SendMessage("changewheel", (object)WheelsForSteer);
-		return;
+		SteerControls[steerid].SendMessage("changewheel", WheelsForSteer);
 	}
 
 	public virtual void Main()

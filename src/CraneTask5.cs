@@ -72,15 +72,14 @@ public class CraneTask5 : MonoBehaviour
 			MainCamScript.CancelAllTouches();
 		}
 		AllControlsObject.SetActive(true);
-		if ((bool)OnBoardTaskCompObj)
+		if (OnBoardTaskCompObj)
 		{
 			OnBoardTaskCompObj.SetActive(true);
 		}
-		if ((bool)TargetProjector)
+		if (TargetProjector)
 		{
 			TargetProjector.SetActive(true);
 		}
-		return;
 	}
 
 	public virtual void LastBitDone()
@@ -104,7 +103,7 @@ public class CraneTask5 : MonoBehaviour
 			MultipleCraneScript.StopOperating = true;
 		}
 		AllControlsObject.SetActive(false);
-		if ((bool)TargetProjector)
+		if (TargetProjector)
 		{
 			TargetProjector.SetActive(false);
 		}
@@ -129,7 +128,6 @@ public class CraneTask5 : MonoBehaviour
 			ObjectsSaveLoad.Save();
 			ThisTaskPoint.SetActive(false);
 		}
-		return;
 	}
 
 	public virtual IEnumerator windupcrane()
@@ -138,16 +136,11 @@ public class CraneTask5 : MonoBehaviour
 		// when the first bar gets there. For example, from z = 1.95 that takes 4 seconds.
 		while (ArmBars[0].localPosition.z != -0.05f)
 		{
-			int num = 0;
-			Transform[] armBars = ArmBars;
-			int length = armBars.Length;
-			while (num < length)
+			foreach (Transform ArmBar in ArmBars)
 			{
-				float num2 = Mathf.MoveTowards(armBars[num].localPosition.z, -0.05f, 0.5f * Time.deltaTime);
-				Vector3 localPosition = armBars[num].localPosition;
-				localPosition.z = num2;
-				armBars[num].localPosition = localPosition;
-				num++;
+				Vector3 localPosition = ArmBar.localPosition;
+				localPosition.z = Mathf.MoveTowards(localPosition.z, -0.05f, 0.5f * Time.deltaTime);
+				ArmBar.localPosition = localPosition;
 			}
 			yield return null;
 		}
@@ -160,9 +153,8 @@ public class CraneTask5 : MonoBehaviour
 		// as they are.
 		while (CraneBase.localRotation.y != 0f)
 		{
-			float num = Mathf.MoveTowards(CraneBase.localRotation.y, 0f, 0.5f * Time.deltaTime);
 			Quaternion localRotation = CraneBase.localRotation;
-			localRotation.y = num;
+			localRotation.y = Mathf.MoveTowards(localRotation.y, 0f, 0.5f * Time.deltaTime);
 			CraneBase.localRotation = localRotation;
 			yield return null;
 		}
@@ -175,16 +167,14 @@ public class CraneTask5 : MonoBehaviour
 		// activates the next task.
 		while (CraneArmHolder.localRotation.x != 0f)
 		{
-			float num = Mathf.MoveTowards(CraneArmHolder.localRotation.x, 0f, 0.5f * Time.deltaTime);
 			Quaternion localRotation = CraneArmHolder.localRotation;
-			localRotation.x = num;
+			localRotation.x = Mathf.MoveTowards(localRotation.x, 0f, 0.5f * Time.deltaTime);
 			CraneArmHolder.localRotation = localRotation;
 			yield return null;
 		}
 		ObjectsSaveLoad.Save();
 		NextTaskPoint.SetActive(true);
 		ThisTaskPoint.SetActive(false);
-		yield break;
 	}
 
 	public virtual void Main()

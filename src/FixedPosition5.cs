@@ -48,7 +48,6 @@ public class FixedPosition5 : MonoBehaviour
     public virtual void Awake()
     {
         Transform thisTransform = transform; //Cached
-        string objectName = thisTransform.gameObject.name;
         Renderer thisRenderer = GetComponent<Renderer>();
         Collider thisCollider = GetComponent<Collider>();
         // The control's size on screen comes from the renderer or the collider bounds, and the
@@ -65,10 +64,9 @@ public class FixedPosition5 : MonoBehaviour
         }
         int ThisXWidth = (int)Mathf.Abs(posEnd.x - posStart.x);
         int ThisYHeight = (int)Mathf.Abs(posEnd.y - posStart.y);
-        float screenWidth = (float)Screen.width;
-        float screenHeight = (float)Screen.height;
-        int xdistFix;
-        xdistFix = 0;
+        float screenWidth = Screen.width;
+        float screenHeight = Screen.height;
+        int xdistFix = 0;
         if (!ThisIsIpad)
             xdistFix = (int)(XAxisDist / 100 * screenHeight);
         else if (ThisIsIpad)
@@ -77,8 +75,7 @@ public class FixedPosition5 : MonoBehaviour
         // example, a 1000 px tall screen with XAxisDist 2 and a 100 px wide control gives 20 + 50
         // = 70 px from the side.
         xdistFix = ThisXWidth / 2 + xdistFix;
-        int ydistFix;
-        ydistFix = 0;
+        int ydistFix = 0;
         if (!ThisIsIpad)
             ydistFix = (int)(YAxisDist / 100 * screenHeight);
         else if (ThisIsIpad)
@@ -87,10 +84,8 @@ public class FixedPosition5 : MonoBehaviour
         // Only x and y are replaced, so the z from this point keeps the depth when converting back
         // to world space.
         Vector3 pos = ControlsCam.WorldToScreenPoint(thisTransform.position);
-        int posX;
-        posX = 0;
-        int posY;
-        posY = 0;
+        int posX = 0;
+        int posY = 0;
         // A value not listed leaves posX and posY at 0, the bottom-left corner.
         switch (SelectPosition)
         {

@@ -82,7 +82,7 @@ public class Joystick5 : MonoBehaviour
                     if (touch.phase == TouchPhase.Moved && fingerid == touch.fingerId)
                     {
                         // The thumb's x is held between the two ends of the bar.
-                        float steerToSet = Mathf.Clamp(((Vector2)cam.ScreenToWorldPoint(touch.position)).x, maxleft, maxright);
+                        float steerToSet = Mathf.Clamp(cam.ScreenToWorldPoint(touch.position).x, maxleft, maxright);
                         Vector3 pospos = thumb.position;
                         pospos.x = steerToSet;
                         thumb.position = pospos;

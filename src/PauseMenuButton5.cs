@@ -31,7 +31,6 @@ public class PauseMenuButton5 : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        PauseMenuButton5 pauseMenuButton = this;
         for (int i = 0; i < Input.touchCount; i++)
         {
             Touch touch = Input.GetTouch(i);
@@ -40,7 +39,7 @@ public class PauseMenuButton5 : MonoBehaviour
             if (Physics.Raycast(ray, out flag, 10f)
                 && touch.phase == TouchPhase.Began
                 && flag.collider == ThisCollider)
-                pauseMenuButton.DoWork();
+                DoWork();
         }
     }
 

@@ -33,14 +33,12 @@ public class SteerButtons5 : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        SteerButtons5 steerButtons = this;
-        steerButtons.reset(-1, rightfingtouch);
-        steerButtons.reset(leftfingtouch, -1);
+        reset(-1, rightfingtouch);
+        reset(leftfingtouch, -1);
     }
 
     public virtual void Update()
     {
-        SteerButtons5 steerButtons = this;
         if (WheelsToSteer == null || !WheelsToSteer[0])
             return;
         //finding which button is touched	
@@ -76,9 +74,9 @@ public class SteerButtons5 : MonoBehaviour
             if (touch.phase == TouchPhase.Ended
                 || touch.phase == TouchPhase.Canceled)
                 if (leftfingtouch == touch.fingerId)
-                    steerButtons.reset(-1, rightfingtouch);
+                    reset(-1, rightfingtouch);
                 else if (rightfingtouch == touch.fingerId)
-                    steerButtons.reset(leftfingtouch, -1);
+                    reset(leftfingtouch, -1);
         }
     }
 

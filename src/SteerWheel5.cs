@@ -43,7 +43,7 @@ public class SteerWheel5 : MonoBehaviour
     public virtual void Start()
     {
         // The pivot is the wheel's centre in screen pixels. DoCalculations recomputes it.
-        pivotpoint = (Vector2)ControlsCam.WorldToScreenPoint(SteerWheelColl.bounds.center);
+        pivotpoint = ControlsCam.WorldToScreenPoint(SteerWheelColl.bounds.center);
     }
 
     public virtual void Update()
@@ -54,7 +54,7 @@ public class SteerWheel5 : MonoBehaviour
         SteerWheel.eulerAngles = new Vector3(0, 0, finalangle);
         //returning the rotation with impact
         if (returning)
-            finalangle = (int)Mathf.MoveTowards((float)finalangle, 0, Time.deltaTime * 250);
+            finalangle = (int)Mathf.MoveTowards(finalangle, 0, Time.deltaTime * 250);
         //use for loops to find the touches which is connected to control this gameobject	
         for (int i = 0; i < Input.touchCount; i++)
         {
@@ -72,9 +72,9 @@ public class SteerWheel5 : MonoBehaviour
                         fingerid = touch.fingerId;
                         //start calculations for calculating finalangle
                         dir = touchpos - pivotpoint;
-                        // Atan2(x, y) measures clockwise from screen up, and 57.29578 converts
+                        // Atan2(x, y) measures clockwise from screen up, and Mathf.Rad2Deg converts
                         // radians to degrees. The result is then brought into the range 0 to 360.
-                        angle = Mathf.Atan2(dir.x, dir.y) * 57.29578f;
+                        angle = Mathf.Atan2(dir.x, dir.y) * Mathf.Rad2Deg;
                         if (!(angle >= 0))
                             angle += 360;
                         angle1 = angle;
@@ -85,7 +85,7 @@ public class SteerWheel5 : MonoBehaviour
                         //if touch phase is moving get the angle and then get the difference with angle1
                         returning = false;
                         dir = touchpos - pivotpoint;
-                        angle = Mathf.Atan2(dir.x, dir.y) * 57.29578f;
+                        angle = Mathf.Atan2(dir.x, dir.y) * Mathf.Rad2Deg;
                         if (!(angle >= 0))
                             angle += 360;
                         // The step is wrapped into -180 to 180 so that crossing the 0/360 seam
@@ -139,8 +139,8 @@ public class SteerWheel5 : MonoBehaviour
     {
         // This recomputes the screen pivot from this object's collider, for example after the
         // wheel has been placed on screen.
-        Vector2 SteerWheelcenter = (Vector2)gameObject.GetComponent<Collider>().bounds.center;
-        pivotpoint = (Vector2)ControlsCam.WorldToScreenPoint((Vector3)SteerWheelcenter);
+        Vector2 SteerWheelcenter = gameObject.GetComponent<Collider>().bounds.center;
+        pivotpoint = ControlsCam.WorldToScreenPoint(SteerWheelcenter);
     }
 
     public virtual void Main()

@@ -71,6 +71,6 @@ public class TaskOrganizerFreeMode5 : MonoBehaviour
 		steerid = PlayerPrefs.GetInt("SteerID", 0);
 		SteerControls[steerid].SetActive(true);
 		// The active steer control receives the wheels it should turn.
-		SteerControls[steerid].SendMessage("changewheel", (object)WheelsForSteer);
+		SteerControls[steerid].SendMessage("changewheel", WheelsForSteer);
 	}
 }

@@ -23,14 +23,9 @@ public class TutorialMenu5 : MonoBehaviour
     /// <summary>
     /// This is false while a screen change runs, so taps during the button animation are ignored.
     /// </summary>
-    private bool TouchEnabled;
+    private bool TouchEnabled = true;
 
     private int CurrentScreen;
-
-    public TutorialMenu5()
-    {
-        TouchEnabled = true;
-    }
 
     public virtual void Update()
     {
