@@ -73,16 +73,16 @@ public class CarTask5 : MonoBehaviour
 		// Rebuilds SteerControls as four entries: the first three assigned ones plus the fifth
 		// child of the pedals' parent. SteerControls must hold at least three items, and every
 		// OnEnable overwrites entry 3 from the hierarchy.
-		GameObject[] array = new GameObject[4];
+		GameObject[] CheckObjects = new GameObject[4];
 		for (int i = 0; i < 3; i++)
 		{
-			array[i] = SteerControls[i];
+			CheckObjects[i] = SteerControls[i];
 		}
-		array[3] = PedalsObject.transform.parent.GetChild(4).gameObject;
+		CheckObjects[3] = PedalsObject.transform.parent.GetChild(4).gameObject;
 		SteerControls = new GameObject[4];
 		for (int j = 0; j < 4; j++)
 		{
-			SteerControls[j] = array[j];
+			SteerControls[j] = CheckObjects[j];
 		}
 		// Stores this task's ID under the active scene name so progress is kept for this level.
 		PlayerPrefs.SetInt(SceneManager.GetActiveScene().name, TaskID);

@@ -28,7 +28,7 @@ public class JobCompPassLugg5 : MonoBehaviour
     bool StartBelt;
 
     Vector2 offset = new Vector2(0, 1);
-    Material texture;
+    Material BeltMaterial;
     /// <summary>
     /// sets the tag and find length of array of objects and also sets the values of transforms
     /// </summary>
@@ -39,7 +39,7 @@ public class JobCompPassLugg5 : MonoBehaviour
         else if (!LuggageLoader)
             TagToCheck = "passengerloader";
 
-        texture = BeltRenderer.material;
+        BeltMaterial = BeltRenderer.material;
         // Stored as a float, so the comparisons with Count below are done in floating point.
         MaxObjects = ObjectsToMove.Length;
         StartPos = StartPoint.position;
@@ -54,7 +54,7 @@ public class JobCompPassLugg5 : MonoBehaviour
         {
             // make belt move if startbelt is true
             offset.y -= Time.deltaTime * BeltSpeed;
-            texture.SetTextureOffset("_MainTex", offset);
+            BeltMaterial.SetTextureOffset("_MainTex", offset);
         }
     }
     /// <summary>

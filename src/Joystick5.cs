@@ -68,9 +68,9 @@ public class Joystick5 : MonoBehaviour
         {
             Touch touch = Input.GetTouch(i);
             Ray ray = cam.ScreenPointToRay(touch.position);
-            RaycastHit flag = default(RaycastHit);
-            if (Physics.Raycast(ray, out flag, 10f))
-                if (flag.collider == thumbcoll)
+            RaycastHit hit = default(RaycastHit);
+            if (Physics.Raycast(ray, out hit, 10f))
+                if (hit.collider == thumbcoll)
                 {
                     if (touch.phase == TouchPhase.Began)
                     {
@@ -83,9 +83,9 @@ public class Joystick5 : MonoBehaviour
                     {
                         // The thumb's x is held between the two ends of the bar.
                         float steerToSet = Mathf.Clamp(cam.ScreenToWorldPoint(touch.position).x, maxleft, maxright);
-                        Vector3 pospos = thumb.position;
-                        pospos.x = steerToSet;
-                        thumb.position = pospos;
+                        Vector3 thumbPos = thumb.position;
+                        thumbPos.x = steerToSet;
+                        thumb.position = thumbPos;
                     }
                 }
             // When the tracked finger ends or is cancelled anywhere on screen, the thumb

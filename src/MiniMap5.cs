@@ -36,14 +36,13 @@ public class MiniMap5 : MonoBehaviour {
 
 	public void Start (){
 		
-		float x=((Screen.height)*0.333F);
-		float width = x;
-		float height = ((x)/(Screen.width));
-		float height2 =(0.99F-(height));
-		float height3 =(0.99F-(0.333F));
+		float width=((Screen.height)*0.333F);
+		float aspect = ((width)/(Screen.width));
+		float x =(0.99F-(aspect));
+		float y =(0.99F-(0.333F));
 		
 		
-		minicam.rect=new Rect (height2,height3,height,0.333F);
+		minicam.rect=new Rect (x,y,aspect,0.333F);
 		savedsize=(minicam.orthographicSize);
 		savedrect=(minicam.rect);
 		
@@ -66,11 +65,11 @@ public class MiniMap5 : MonoBehaviour {
 		
 #if UNITY_ANDROID
 		for (int i = 0; i < Input.touchCount; i++) {
-			Touch touchzero = Input.GetTouch (i);
-			Ray ray = controlscam.ScreenPointToRay (touchzero.position);		
+			Touch touch = Input.GetTouch (i);
+			Ray ray = controlscam.ScreenPointToRay (touch.position);		
 			RaycastHit hit = new RaycastHit ();
 			
-			if (Physics.Raycast (ray, out hit, 10) && (touchzero.phase == TouchPhase.Began))
+			if (Physics.Raycast (ray, out hit, 10) && (touch.phase == TouchPhase.Began))
 			{
 				if (!(fullscreen)){
 					if (hit.collider == minicamcollobjcoll) {
@@ -147,8 +146,8 @@ public class MiniMap5 : MonoBehaviour {
 			Touch touchzero = Input.GetTouch (0);
 			
 			if (touchzero.phase == TouchPhase.Moved){
-				float dirx = 20*Time.deltaTime;
-				minicamT.Translate(-(touchzero.deltaPosition.x)*dirx ,-(touchzero.deltaPosition.y)*dirx , 0);
+				float speed_Pan = 20*Time.deltaTime;
+				minicamT.Translate(-(touchzero.deltaPosition.x)*speed_Pan ,-(touchzero.deltaPosition.y)*speed_Pan , 0);
 				
 				minicamT.position=new Vector3(Mathf.Clamp(minicamT.position.x,-215,215),minicamT.position.y,Mathf.Clamp(minicamT.position.z,-195,65));
 				

@@ -46,11 +46,11 @@ public class SettingsMenu5 : MonoBehaviour
         {
             Touch touch = Input.GetTouch(i);
             Ray ray = ControlsCam.ScreenPointToRay(touch.position);
-            RaycastHit flag = default(RaycastHit);
-            if (Physics.Raycast(ray, out flag, 10f)
+            RaycastHit hit = default(RaycastHit);
+            if (Physics.Raycast(ray, out hit, 10f)
                 && touch.phase == TouchPhase.Began)
                 for (int j = 0; j < AllColliders.Length; j++)
-                    if (flag.collider == AllColliders[j])
+                    if (hit.collider == AllColliders[j])
                         StartCoroutine_Auto(DoWork(j));
         }
     }

@@ -26,10 +26,10 @@ public class StartMenu5 : MonoBehaviour
         {
             Touch touch = Input.GetTouch(i);
             Ray ray = ControlsCam.ScreenPointToRay(touch.position);
-            RaycastHit flag = default(RaycastHit);
-            if (Physics.Raycast(ray, out flag, 10f)
+            RaycastHit hit = default(RaycastHit);
+            if (Physics.Raycast(ray, out hit, 10f)
                 && touch.phase == TouchPhase.Began
-                && flag.collider == PlayButtonColl)
+                && hit.collider == PlayButtonColl)
                 StartCoroutine_Auto(AllDone());
         }
     }

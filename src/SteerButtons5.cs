@@ -52,18 +52,18 @@ public class SteerButtons5 : MonoBehaviour
         {
             Touch touch = Input.GetTouch(i);
             Ray ray = nextcam.ScreenPointToRay(touch.position);
-            RaycastHit flag = default(RaycastHit);
+            RaycastHit hit = default(RaycastHit);
             // A new touch on a button records that finger and shrinks the button to 0.8 to show it
             // is pressed.
-            if (Physics.Raycast(ray, out flag, 10f)
+            if (Physics.Raycast(ray, out hit, 10f)
                 && touch.phase == TouchPhase.Began)
-                if (flag.collider == leftbuttoncoll)
+                if (hit.collider == leftbuttoncoll)
                 {
                     leftfingtouch = touch.fingerId;
                     camerascript.steertouched = true;
                     leftbutton.localScale = new Vector3(0.8f, 0.8f, 0.8f);
                 }
-                else if (flag.collider == rightbuttoncoll)
+                else if (hit.collider == rightbuttoncoll)
                 {
                     rightfingtouch = touch.fingerId;
                     camerascript.steertouched = true;

@@ -61,9 +61,9 @@ public class SteerWheel5 : MonoBehaviour
             Touch touch = Input.GetTouch(i);
             touchpos = touch.position;
             Ray ray = ControlsCam.ScreenPointToRay(touchpos);
-            RaycastHit flag = default(RaycastHit);
-            if (Physics.Raycast(ray, out flag, 10f))
-                if (flag.collider == SteerWheelColl)
+            RaycastHit hit = default(RaycastHit);
+            if (Physics.Raycast(ray, out hit, 10f))
+                if (hit.collider == SteerWheelColl)
                 {
                     if (touch.phase == TouchPhase.Began)
                     {

@@ -35,14 +35,14 @@ public class SwitchCamButton5 : MonoBehaviour
 
 
 		for (int i = 0; i < Input.touchCount; i++) {
-			Touch touchzero = Input.GetTouch (i);
+			Touch touch = Input.GetTouch (i);
 
-			Ray ray = ControlsCam.ScreenPointToRay (touchzero.position);	
+			Ray ray = ControlsCam.ScreenPointToRay (touch.position);	
 			RaycastHit hit = new RaycastHit ();
 
 			// Only touches that begin this frame and hit this button within 10 units toggle the
 			// view, so a held touch toggles once.
-			if (Physics.Raycast (ray, out hit, 10) && (touchzero.phase == TouchPhase.Began) && (hit.collider == ThisButtColl)) {
+			if (Physics.Raycast (ray, out hit, 10) && (touch.phase == TouchPhase.Began) && (hit.collider == ThisButtColl)) {
 				if (MainCamActive)
 					SwitchCameras (0);
 				else if (!(MainCamActive))

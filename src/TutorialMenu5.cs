@@ -35,10 +35,10 @@ public class TutorialMenu5 : MonoBehaviour
         {
             Touch touch = Input.GetTouch(i);
             Ray ray = ControlsCam.ScreenPointToRay(touch.position);
-            RaycastHit flag = default(RaycastHit);
-            if (Physics.Raycast(ray, out flag, 10f)
+            RaycastHit hit = default(RaycastHit);
+            if (Physics.Raycast(ray, out hit, 10f)
                 && touch.phase == TouchPhase.Began
-                && flag.collider == NextScreenButtColl)
+                && hit.collider == NextScreenButtColl)
                 StartCoroutine_Auto(ChangeScreen(CurrentScreen + 1));
         }
     }
