@@ -98,7 +98,7 @@ public class JobCompPassLugg5 : MonoBehaviour
             if (Count == MaxObjects - 1)
                 LastObject = true;
             // create object
-            Transform MovingObject = Instantiate(ObjectsToMove[Count], StartPos, Quaternion.identity)as Transform;
+            Transform MovingObject = Instantiate(ObjectsToMove[Count], StartPos, Quaternion.identity);
             // moveit
             StartCoroutine(MoveObjects(MovingObject, Count, LastObject));           // this coroutine disables object once it reached the place
             // delay
